@@ -57,6 +57,7 @@ public class VehicleUI : MonoBehaviour {
 	public Transform rightPivat;
 	public Transform leftPivat;
 	private int baseTime=150;
+	private int levelTime;
 	public GameObject sndOffBtn;
 	public GameObject sndOnBtn;
 
@@ -75,10 +76,9 @@ public class VehicleUI : MonoBehaviour {
 						oldStarDataArr = oldStarData.Split (splitCharsnew);						
 						print (oldStarDataArr.Length);	
 				} 
-				// Level time drops 10 seconds per level, for example 150, 140 and so on up to 70
-				// at level 9. Each third of it is one star band: level 3 gives 130/3, which is 43,
-				// so up to 43 seconds left is 1 star, 44 to 86 is 2 and 87 to 129 is 3.
-				int levelTime = 150 - ((GameConstant.levelNo-1) * 10);
+				// The level's countdown start (60 at level 1, then 140 down to 70 at level 9). Each
+				// third of it is one star band: level 3 gives 130/3, which is 43, so up to 43 seconds
+				// left is 1 star, 44 to 86 is 2 and 87 to 129 is 3.
 				int levelDur=Mathf.RoundToInt(levelTime/3);
 				// Remaining time above three bands falls through all branches and keeps this
 				// default of one star.
@@ -138,6 +138,7 @@ public class VehicleUI : MonoBehaviour {
 		UIEventListener.Get(homeBtn).onClick += OnBtnClick;
 		UIEventListener.Get(NextLvlBtn).onClick +=OnBtnClick;
 		UIEventListener.Get(tryAgainBtn).onClick += OnBtnClick;
+		UIEventListener.Get(closeBtn).onClick += OnBtnClick;
 		UIEventListener.Get(moreGameBtn).onClick += OnBtnClick;
 		UIEventListener.Get(topmoreGameBtn).onClick += OnBtnClick;
 		UIEventListener.Get(sndOnBtn).onClick += OnBtnClick;
@@ -181,8 +182,7 @@ public class VehicleUI : MonoBehaviour {
 		secondCam.SetActive(false);
 
 		vhCtr = currentvehicle.gameObject.GetComponent<VehicleController>();
-		 // Level 1 overrides the computed 150 with 60 seconds, so the timer and the star bands no
-		 // longer come from the same base for that level.
+		 // Level 1 overrides the computed 150 with 60 seconds; the star bands follow the same start.
 		 baseTime =baseTime-((GameConstant.levelNo-1)*10);	
 		 switch (GameConstant.levelNo) {
 		 case 1:
@@ -191,6 +191,7 @@ public class VehicleUI : MonoBehaviour {
 		default:
 			break;
 		}
+		levelTime=baseTime;
 		GameObject obj;
 		
 		// obsArr is indexed by level number minus one, so it needs at least as many entries as
