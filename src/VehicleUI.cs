@@ -324,7 +324,7 @@ public class VehicleUI : MonoBehaviour {
 			GameConstant.wl1 = false;
 			GameConstant.wl2 = false;
 			GameConstant.wl3 = false;
-			GameConstant.wl3 = false;
+			GameConstant.wl4 = false;
 			// Stars use the seconds still on the clock when the win is detected.
 			postStarData(this.baseTime);
 			popUpLvlTxt.text = "Level " + GameConstant.levelNo;
