@@ -72,8 +72,8 @@ public class VehicleUI : MonoBehaviour {
 				oldStarData=PlayerPrefs.GetString("starData");
 				
 				if (oldStarData != string.Empty) {				
-						char[] splitCharsnew = "|".ToCharArray ();
-						oldStarDataArr = oldStarData.Split (splitCharsnew);						
+						char[] splitChars = "|".ToCharArray ();
+						oldStarDataArr = oldStarData.Split (splitChars);						
 						print (oldStarDataArr.Length);	
 				} 
 				// The level's countdown start (60 at level 1, then 140 down to 70 at level 9). Each
@@ -90,22 +90,22 @@ public class VehicleUI : MonoBehaviour {
 				} else if ((levelDur * 3) >= remTime && ((levelDur * 2) < remTime)) {
 					starLevelData="3";
 				}
-				 string newStrStren=string.Empty;
+				 string newStarData=string.Empty;
 				// Only as many entries are written as the saved string holds, so a level index
 				// beyond that count is never stored.
 				for(int i=0;i<oldStarDataArr.Length;i++){
 					if(i==(GameConstant.levelNo-1)){
-						newStrStren+=starLevelData;
+						newStarData+=starLevelData;
 					}else{
-						newStrStren+=oldStarDataArr[i];
+						newStarData+=oldStarDataArr[i];
 					}
 					if(i<oldStarDataArr.Length-1){
-						newStrStren+="|";
+						newStarData+="|";
 					}
 				}				
-				print("result"+newStrStren);
+				print("result"+newStarData);
 				
-				PlayerPrefs.SetString("starData",newStrStren);
+				PlayerPrefs.SetString("starData",newStarData);
 			}
 	
 	AdmobMIRETRA bannerAd;
