@@ -67,9 +67,8 @@ public class VehicleUI : MonoBehaviour {
 	/// plus the new digit.
 	/// </summary>
 	private void postStarData(int remTime){
-				string oldStarData=string.Empty;
 				string[] oldStarDataArr = new string[9];
-				oldStarData=PlayerPrefs.GetString("starData");
+				string oldStarData=PlayerPrefs.GetString("starData");
 				
 				if (oldStarData != string.Empty) {				
 						char[] splitChars = "|".ToCharArray ();
@@ -181,7 +180,7 @@ public class VehicleUI : MonoBehaviour {
 		secondCam = GameObject.Find(currentvehicle.name + "/frontCam");
 		secondCam.SetActive(false);
 
-		vhCtr = currentvehicle.gameObject.GetComponent<VehicleController>();
+		vhCtr = currentvehicle.GetComponent<VehicleController>();
 		 // Level 1 overrides the computed 150 with 60 seconds; the star bands follow the same start.
 		 baseTime =baseTime-((GameConstant.levelNo-1)*10);	
 		 switch (GameConstant.levelNo) {
@@ -192,12 +191,11 @@ public class VehicleUI : MonoBehaviour {
 			break;
 		}
 		levelTime=baseTime;
-		GameObject obj;
 		
 		// obsArr is indexed by level number minus one, so it needs at least as many entries as
 		// there are levels, and the active entry must hold a child named park.
 		obsArr[GameConstant.levelNo-1].SetActive(true);
-		obj = GameObject.Find(obsArr[GameConstant.levelNo-1].gameObject.name+"/park");
+		GameObject obj = GameObject.Find(obsArr[GameConstant.levelNo-1].name+"/park");
 		lvlTxt.text="Level  "+GameConstant.levelNo.ToString();
 		arrowObj.currentPark(obj);
 		// Coroutines are started by name so that timeIEnum can restart itself the same way.
@@ -217,8 +215,8 @@ public class VehicleUI : MonoBehaviour {
 	/// disconnects it.
 	/// </summary>
 	void OnBtnClick(GameObject obj){
-		print(obj.gameObject.name);
-		switch (obj.gameObject.name) {		
+		print(obj.name);
+		switch (obj.name) {		
 		case "moregame":
 			Application.OpenURL("market://search?q=pub:LanroRex");
 		break;	
@@ -326,7 +324,7 @@ public class VehicleUI : MonoBehaviour {
 			GameConstant.wl3 = false;
 			GameConstant.wl4 = false;
 			// Stars use the seconds still on the clock when the win is detected.
-			postStarData(this.baseTime);
+			postStarData(baseTime);
 			popUpLvlTxt.text = "Level " + GameConstant.levelNo;
 			soundAcc.GetComponent<AudioSource>().enabled=false;
 			breaksnd.GetComponent<AudioSource>().enabled=false;
@@ -369,7 +367,7 @@ public class VehicleUI : MonoBehaviour {
 				soundAcc.GetComponent<AudioSource>().enabled=false;
 				breaksnd.GetComponent<AudioSource>().enabled=false;
 				engineSnd.GetComponent<AudioSource>().enabled=false;
-				timeOutSnd.GetComponent<AudioSource>().audio.Play();
+				timeOutSnd.GetComponent<AudioSource>().Play();
 				currentvehicle.rigidbody.isKinematic=true;
 				GameConstant.gameFinish=true;			
 				GameConstant.finishType=3;
